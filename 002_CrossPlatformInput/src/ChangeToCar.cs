@@ -92,7 +92,7 @@ public class ChangeToCar : MonoBehaviour
                 JoyStick.SetActive(false);
                 // Flipped only after the switch, so the next call takes the exit branch.
                 isCar = false;
-                Car.GetComponent<RCCCarControllerV2>().enabled = true;
+                Car.GetComponent<CarController>().enabled = true;
                 if (isLevelIncluded)
                     level.GetComponent<Level3>().isInCar = true;
 
@@ -126,7 +126,7 @@ public class ChangeToCar : MonoBehaviour
                 CarCameraRig.SetActive(false);
                 Ganster.transform.position = GetOutCarPosition;
                 isCar = true;
-                Car.GetComponent<RCCCarControllerV2>().enabled = false;
+                Car.GetComponent<CarController>().enabled = false;
                 if (isLevelIncluded)
                     level.GetComponent<Level3>().isInCar = false;
                 MiniMap.GetComponent<RectTransform>().anchoredPosition = new Vector2(-972, -174);
@@ -143,7 +143,7 @@ public class ChangeToCar : MonoBehaviour
             box.SetActive(false);
             HealthBar.SetActive(false);
             ObjectivUI.SetActive(false);
-            Car.GetComponent<RCCCarControllerV2>().enabled = true;
+            Car.GetComponent<CarController>().enabled = true;
             MiniMap.GetComponent<MapCanvasController>().playerTransform = Car.transform;
         }
     }

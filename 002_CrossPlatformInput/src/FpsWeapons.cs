@@ -40,13 +40,11 @@ public class FpsWeapons : MonoBehaviour
 			{
 				if(CurrentWeapon.bulletperClip>0)
 				{
-					// The raycast runs every frame the button is held, not only when a bullet
-					// leaves, so hits land faster than the shot rate.
-					crosshair.HitEnemy();
 					// boolDelay gates the fire rate; it must start true or the weapon never
 					// shoots.
 					if(boolDelay)
 					{
+						crosshair.HitEnemy();
 						CurrentWeapon.Weapon.GetComponent<Animator>().SetTrigger(CurrentWeapon.HashId[0]);
 						audioSource.GetComponent<AudioSource>().PlayOneShot(CurrentWeapon.shootSound,1);
 						StartCoroutine(FireDelay(delayTime));

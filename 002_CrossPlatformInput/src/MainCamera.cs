@@ -75,13 +75,12 @@ public class MainCamera : MonoBehaviour {
 					
 
 				} else {
-					// The back branch never reactivates ThirdPersonController; it only turns off
-					// the first-person one.
 					float step = speed * Time.deltaTime;
 					transform.localPosition = Vector3.MoveTowards (transform.localPosition, 
 					                                              BackPos, 
 					                                              step);
 
+					ThirdPersonController.SetActive (true);
 					FirstPersonController.SetActive (false);
 
 					ThirdPersonBody.SetActive (true);

@@ -500,8 +500,8 @@ public class Player : MonoBehaviour
 
     public void GetHit()
     {
-        // Death needs Health already below zero. Example: from 1, the third hit kills.
-        if (Health < 0)
+        // Death comes when no health is left. Example: from 1, the second hit kills.
+        if (Health <= 0)
         {
             playerDie = true;
             GetComponent<Animator>().SetTrigger(GetComponent<HashID>().HashId[4]);

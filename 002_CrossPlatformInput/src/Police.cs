@@ -78,7 +78,8 @@ public class Police : MonoBehaviour
 		Vector3 dir = player.transform.position - transform.position;
 		RaycastHit hit;
 		// The ray length is the SphereCollider radius on col, so the player counts as in range
-		// only inside that sphere; once set, insideRedius is never cleared.
+		// only inside that sphere, and only while the ray finds them.
+		insideRedius = false;
 		if(Physics.Raycast(transform.position+transform.up,dir.normalized,out hit,col.GetComponent<SphereCollider>().radius))
 		{
 			if(hit.collider.name=="Ganstar"||hit.collider.name=="Car1"){

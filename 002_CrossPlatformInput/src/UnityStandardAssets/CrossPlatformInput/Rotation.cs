@@ -83,7 +83,7 @@ namespace UnityStandardAssets.CrossPlatformInput
                 int delta1 = (int)(data.position.x - m_StartPos.x); // Difference between the start position and the dragging point
                 delta1 = Mathf.Clamp (delta1, -MovementRange, MovementRange); // Keep it within the movement range
                 newPos.x = delta1;
-                player.GetComponent<PlayerFps> ().deltaX = delta1;
+                player.GetComponent<Player> ().deltaX = delta1;
 
             }
 
@@ -91,7 +91,7 @@ namespace UnityStandardAssets.CrossPlatformInput
                 int deltaY = (int)(data.position.y - m_StartPos.y);
                 deltaY = Mathf.Clamp (deltaY, -MovementRange, MovementRange);
                 newPos.y = deltaY;
-                player.GetComponent<PlayerFps> ().deltaY = deltaY;
+                player.GetComponent<Player> ().deltaY = deltaY;
             }
 
             // The knob follows the clamped offset, so it never moves more than MovementRange per
@@ -103,8 +103,8 @@ namespace UnityStandardAssets.CrossPlatformInput
         public void OnPointerUp(PointerEventData data) // Reset the control when the finger is released
         {
             // Zeroing the offsets stops the look rotation the moment the finger lifts.
-            player.GetComponent<PlayerFps> ().deltaY = 0;
-            player.GetComponent<PlayerFps> ().deltaX = 0;
+            player.GetComponent<Player> ().deltaY = 0;
+            player.GetComponent<Player> ().deltaX = 0;
 
             transform.position = m_StartPos;
             UpdateVirtualAxes (m_StartPos);
