@@ -111,6 +111,7 @@ static class Program
         weapons.aim = Make<Button>("Aim", ui.transform);
         weapons.delayTime = 0.3f;
         weapons.boolDelay = true;
+        weapons.fpsFireState = FpsWeapons.FpsFireState.EMPTY;
         player.Health = 100;
         player.HealthPercentTxt = Make<Text>("Health", ui.transform);
         player.HealthPercentTxt.text = "100%";

@@ -102,7 +102,7 @@ namespace UnityEngine
             foreach (GameObject go in scene.ToArray())
                 if (go.activeInHierarchy)
                     foreach (MonoBehaviour script in go.Scripts()) if (script.enabled) Send(script, "OnDisable", null);
-            foreach (GameObject go in scene) go.destroyed = true;
+            foreach (GameObject go in scene) Gone(go);
             scene.Clear();
             routines.Clear();
             touching.Clear();
@@ -115,8 +115,14 @@ namespace UnityEngine
             GameObject go = (GameObject)o;
             foreach (Transform child in go.transform.children.ToArray()) Remove(child.gameObject);
             go.transform.SetParent(null);
-            go.destroyed = true;
+            Gone(go);
             scene.Remove(go);
+        }
+
+        static void Gone(GameObject go)
+        {
+            go.destroyed = true;
+            foreach (Component c in go.components) c.destroyed = true;
         }
 
         static bool Alive(MonoBehaviour script) { return script && script.enabled && script.gameObject.activeInHierarchy; }

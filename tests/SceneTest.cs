@@ -64,6 +64,7 @@ public abstract class SceneTest
         weapons.aim = Make<Button>();
         weapons.delayTime = 0.5f;
         weapons.boolDelay = true;
+        weapons.fpsFireState = FpsWeapons.FpsFireState.EMPTY;
         player.Health = 100;
         player.SpeedDevision = 20;
         player.directionSpeed = 90;
