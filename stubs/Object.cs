@@ -8,7 +8,7 @@ namespace UnityEngine
 {
     public class Object
     {
-        public string name;
+        public virtual string name { get; set; }
         internal bool destroyed;
         public static implicit operator bool(Object o) { return !ReferenceEquals(o, null) && !o.destroyed; }
         /// <summary>Destroys at the end of the frame.</summary>
@@ -33,7 +33,6 @@ namespace UnityEngine
             StandIn.scene.Add(this);
         }
 
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return active; } }
         internal bool activeInHierarchy
         {
@@ -48,7 +47,6 @@ namespace UnityEngine
                 if (GetComponent(require.m_Type) == null) AddComponent(require.m_Type);
             Component c = (Component)Activator.CreateInstance(type);
             c.gameObject = this;
-            c.name = name;
             StandIn.Serialize(c);
             if (c is Transform t)
             {
@@ -111,6 +109,7 @@ namespace UnityEngine
     public class Component : Object
     {
         public GameObject gameObject { get; internal set; }
+        public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
         public virtual Transform transform { get { return gameObject.transform; } }
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
         public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }

@@ -96,7 +96,7 @@ namespace UnityEngine
         public static float volume = 1;
     }
 
-    public enum KeyCode { None, E, R }
+    public enum KeyCode { E, R }
 
     /// <summary>Axes and keys that the host sets for the next frame.</summary>
     public static class Input
