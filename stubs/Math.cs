@@ -90,9 +90,17 @@ namespace UnityEngine
                 wa = (float)(Math.Sin((1 - t) * theta) / sin);
                 wb = (float)(Math.Sin(t * theta) / sin);
             }
-            Quaternion q = new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
-            float n = (float)Math.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
-            return new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n);
+            return new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb).normalized;
+        }
+
+        /// <summary>This rotation scaled to unit length, as the engine keeps a rotation set on a transform.</summary>
+        internal Quaternion normalized
+        {
+            get
+            {
+                float n = (float)Math.Sqrt(x * x + y * y + z * z + w * w);
+                return n < 1e-5f ? identity : new Quaternion(x / n, y / n, z / n, w / n);
+            }
         }
 
         public static Quaternion operator *(Quaternion a, Quaternion b)

@@ -17,7 +17,7 @@ namespace UnityEngine
         public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 
         public Vector3 localPosition { get { return local; } set { local = value; } }
-        public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
+        public Quaternion localRotation { get { return localRot; } set { localRot = value.normalized; } }
 
         public Vector3 position
         {
@@ -28,7 +28,7 @@ namespace UnityEngine
         public Quaternion rotation
         {
             get { return parentTransform == null ? localRot : parentTransform.rotation * localRot; }
-            set { localRot = parentTransform == null ? value : parentTransform.rotation.inverse * value; }
+            set { localRot = (parentTransform == null ? value : parentTransform.rotation.inverse * value).normalized; }
         }
 
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
@@ -48,9 +48,9 @@ namespace UnityEngine
 
         internal void TakeOver(Transform old)
         {
-            local = old.local;
-            localRot = old.localRot;
             if (old.parentTransform != null) { SetParent(old.parentTransform); old.SetParent(null); }
+            position = old.position;
+            rotation = old.rotation;
             foreach (Transform child in old.children.ToArray()) { child.parentTransform = this; children.Add(child); }
             old.children.Clear();
         }
@@ -76,7 +76,7 @@ namespace UnityEngine
         }
 
         public void Rotate(Vector3 eulers) { localRot = localRot * Quaternion.Euler(eulers); }
-        public void LookAt(Transform target) { LookAt(target.position); }
+        public void LookAt(Transform target) { if (target) LookAt(target.position); }
         public void LookAt(Vector3 worldPosition) { rotation = Quaternion.LookRotation(worldPosition - position); }
         public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
         public Vector3 InverseTransformDirection(Vector3 direction) { return rotation.inverse * direction; }

@@ -95,7 +95,7 @@ public class CarTests : SceneTest
     {
         CarController car = MakeCar();
         WheelInfo left = car.axleInfos[0].leftWheel, right = car.axleInfos[0].rightWheel;
-        right.collider.rpm = 60;
+        right.collider.rpm = 30;
         car.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 10);
         Input.SetAxis("Vertical", -1);
         StandIn.Step();
@@ -118,7 +118,7 @@ public class CarTests : SceneTest
         Drive(car, 0, -1, 0, 0);
         Assert.Equal(0, car.transmission.gear);
         Assert.True(car.axleInfos[1].leftWheel.collider.motorTorque < 0);
-        Drive(car, 0, 1, 0, 0);
+        Drive(car, 0, 1, 0, 5);
         Assert.Equal(1, car.transmission.gear);
         Drive(car, 0, 1, 500, 20);
         Drive(car, 0, 1, 500, 20);
@@ -126,6 +126,8 @@ public class CarTests : SceneTest
         Drive(car, 0, 1, 100, 20);
         Drive(car, 0, 1, 100, 20);
         Assert.Equal(1, car.transmission.gear);
+        Drive(car, 0, -1, 100, -20);
+        Assert.Equal(0, car.transmission.gear);
     }
 
     static ChangeToCar MakeChangeToCar(Player player, CarController car)

@@ -101,7 +101,7 @@ public class PlayerTests : SceneTest
         Assert.False(camera.ThirdPersonController.activeSelf || camera.ThirdPersonPanel.activeSelf);
         Assert.Equal(30, camera.GetComponent<Camera>().fieldOfView);
         Assert.Equal(camera.SwitchPos, camera.transform.localPosition);
-        player.deltaX = 20;
+        player.deltaX = player.deltaY = 20;
         StandIn.Run(1);
         Assert.Equal(60, player.transform.eulerAngles.y, 0);
         player.FpsUpEnable();
@@ -114,6 +114,10 @@ public class PlayerTests : SceneTest
         Assert.False(camera.FirstPersonController.activeSelf);
         Assert.Equal(60, camera.GetComponent<Camera>().fieldOfView);
         Assert.False(player.FpsEnable);
+        Vector3 back = player.transform.position;
+        player.deltaY = 20;
+        StandIn.Run(1);
+        Assert.InRange(Vector3.Distance(back, player.transform.position), 2.3f, 2.5f);
         player.GetComponent<FpsWeapons>().isLoadingWeapon = true;
         player.SwitchToFirstPerson();
         Assert.False(player.FpsEnable);

@@ -43,6 +43,7 @@ public class PoliceTests : SceneTest
         player.currentLevel = level.transform;
         Police officer = MakePolice(player, new Vector3(0, 0, 20), level, 8);
         officer.iAmLast = true;
+        level.WaitForDiePolice = true; // left by an officer that went before
         StandIn.Run(1);
         Assert.Equal(Police.EnemyState.ACTION, officer.enemyState);
         Assert.InRange(officer.transform.position.z, 15.5f, 16.5f);

@@ -113,6 +113,7 @@ public class SceneScriptTests : SceneTest
     public void FixedCamFacesThePlayer()
     {
         RCCChildFixedCam cam = Make<RCCChildFixedCam>();
+        StandIn.Step();
         cam.player = Blank("Player").transform;
         cam.player.position = new Vector3(5, 0, 5);
         StandIn.Step();

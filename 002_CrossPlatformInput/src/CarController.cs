@@ -205,7 +205,7 @@ public class CarController : MonoBehaviour
                         axleInfo.leftWheel.brakeTorque = 0;
                     else
                         axleInfo.leftWheel.brakeTorque = brakeTorque / 4;
-                    if (Mathf.Abs(axleInfo.rightWheel.collider.rpm) < speed * 5f)
+                    if (Mathf.Abs(axleInfo.rightWheel.collider.rpm) < speed * 2f)
                         axleInfo.rightWheel.brakeTorque = 0;
                     else
                         axleInfo.rightWheel.brakeTorque = brakeTorque / 4;

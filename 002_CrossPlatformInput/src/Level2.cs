@@ -11,18 +11,21 @@ public class Level2 : MonoBehaviour {
 	public GameObject MissionComplete;
 	public Transform MissionFaild;
 	bool lastPoliceDying;
+	bool lastPoliceHeard;
 
 	void Update () {
-		// The last officer's death is heard first; the panel shows once it has gone.
-		if (lastPoliceDying && WaitForDiePolice) {
+		// The last officer is heard every frame while it dies; the panel shows once it is no longer
+		// heard and has gone, so a flag left by an officer that went before does not count.
+		if (lastPoliceDying && WaitForDiePolice && !lastPoliceHeard) {
 			MissionComplete.SetActive (true);
 			lastPoliceDying = false;
 		}
+		lastPoliceHeard = false;
 	}
 
 	public void PoliceDie (bool iAmLast) {
 		if (iAmLast)
-			lastPoliceDying = true;
+			lastPoliceDying = lastPoliceHeard = true;
 	}
 
 	public void Missionfailed () {

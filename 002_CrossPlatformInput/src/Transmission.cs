@@ -11,7 +11,7 @@ public class Transmission
     public float finalDrive = 3.4f;
     public float upShiftRpm = 5500f;
     public float downShiftRpm = 2500f;
-    // Below this speed the car counts as still, and may change between reverse and first.
+    // Below this speed the car counts as still.
     public float stillSpeed = 1f;
     [HideInInspector]
     public int gear = 1;
@@ -20,11 +20,14 @@ public class Transmission
 
     public void Main(CarController car)
     {
-        if (car.speed < stillSpeed && car.inputs.direction < 0)
+        // Reverse while the driver asks back and the car is still or rolling back; first while the
+        // driver asks forward and the car is still or rolling forward.
+        bool still = car.speed < stillSpeed;
+        if (car.inputs.direction < 0 && (still || car.direction < 0))
             gear = 0;
         else if (gear == 0)
         {
-            if (car.speed < stillSpeed)
+            if (car.inputs.direction > 0 && (still || car.direction > 0))
                 gear = 1;
         }
         else if (car.engine.rpm > upShiftRpm && gear < gearRatios.Length - 1)
