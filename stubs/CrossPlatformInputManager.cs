@@ -6,7 +6,7 @@ namespace UnityStandardAssets.CrossPlatformInput
 {
     public static class CrossPlatformInputManager
     {
-        static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+        static readonly Dictionary<string, VirtualAxis> axes = new Dictionary<string, VirtualAxis>();
 
         /// <summary>A name already registered is refused with a logged error.</summary>
         public static void RegisterVirtualAxis(VirtualAxis axis)
@@ -14,18 +14,19 @@ namespace UnityStandardAssets.CrossPlatformInput
             if (axes.ContainsKey(axis.name))
                 Debug.LogError("There is already a virtual axis named " + axis.name + " registered.");
             else
-                axes[axis.name] = 0;
+                axes[axis.name] = axis;
         }
 
-        /// <summary>The value of a registered axis, 0 for a name that is not registered.</summary>
-        public static float GetAxis(string name) { return axes.TryGetValue(name, out float v) ? v : 0; }
+        /// <summary>The value of the axis registered under the name, 0 for a name that is not registered.</summary>
+        public static float GetAxis(string name) { return axes.TryGetValue(name, out VirtualAxis a) ? a.value : 0; }
 
         public class VirtualAxis
         {
             public string name { get; private set; }
+            internal float value;
             public VirtualAxis(string name) { this.name = name; }
-            /// <summary>Sets the value of the axis registered under this name.</summary>
-            public void Update(float value) { if (axes.ContainsKey(name)) axes[name] = value; }
+            /// <summary>Sets this axis's own value; an axis whose registration was refused is never read.</summary>
+            public void Update(float value) { this.value = value; }
             /// <summary>Gives the name up.</summary>
             public void Remove() { axes.Remove(name); }
         }

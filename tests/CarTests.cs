@@ -83,11 +83,13 @@ public class CarTests : SceneTest
     }
 
     [Fact]
-    public void SteeringNarrowsWithSpeed()
+    public void SteeringNarrowsWithSpeedDownToItsMinimum()
     {
         CarController car = MakeCar();
+        Drive(car, 1, 0, 50, 10);
+        Assert.Equal(24.706f, car.axleInfos[0].leftWheel.collider.steerAngle, 3);
         Drive(car, 1, 0, 50, 20);
-        Assert.Equal(17.5f, car.axleInfos[0].leftWheel.collider.steerAngle, 3);
+        Assert.Equal(20, car.axleInfos[0].leftWheel.collider.steerAngle, 3);
     }
 
     [Fact]

@@ -33,9 +33,10 @@ public class PeopleTests : SceneTest
     [Fact]
     public void PedestrianPatrolsIdlesTurnsChangesPointAndOnceFoundGoesAway()
     {
-        People person = MakePerson(Blank("Ganstar").transform);
+        People person = MakePerson(Blank("Ganstar").transform), idler = MakePerson(person.player);
         StandIn.Run(0.8f);
         Assert.Equal(People.PeopleState.IDLE, person.peopleState);
+        idler.setFoundDestination();
         Assert.Equal(2, person.transform.position.z, 3);
         Assert.Equal(0, person.transform.eulerAngles.y);
         StandIn.Run(0.6f);
@@ -43,6 +44,7 @@ public class PeopleTests : SceneTest
         Assert.NotEqual(0, person.transform.eulerAngles.y);
         StandIn.Run(0.5f);
         Assert.Equal(People.PeopleState.PATROLLING, person.peopleState);
+        Assert.Equal(People.PeopleState.ACTION, idler.peopleState);
         Assert.Equal(1, person.index);
         Assert.True(person.transform.position.z < 2);
         person.setFoundDestination();
@@ -86,6 +88,9 @@ public class PeopleTests : SceneTest
         StandIn.Step();
         Assert.Equal(People.PeopleState.DIE, person.peopleState);
         Assert.False(person.GetComponent<Collider>().enabled);
+        AnimatorOf(person).SetBool("PeopleHash6", false);
+        StandIn.Step();
+        Assert.False(Triggered(person, "PeopleHash6"));
         StandIn.Run(3.1f);
         Assert.False(person);
     }

@@ -59,6 +59,9 @@ public class PoliceTests : SceneTest
         }
         StandIn.Step();
         Assert.Equal(Police.EnemyState.DIE, officer.enemyState);
+        AnimatorOf(officer).SetBool("PoliceHash6", false);
+        StandIn.Step();
+        Assert.False(Triggered(officer, "PoliceHash6"));
         int health = player.Health;
         StandIn.Run(2.9f);
         Assert.False(level.MissionComplete.activeSelf);

@@ -183,7 +183,7 @@ public class SceneScriptTests : SceneTest
         timer.timer = 49.5f;
         StandIn.Step();
         Assert.Equal("0:49", text.text);
-        Assert.Equal(199, text.color.r);
+        Assert.Equal(199 / 255f, text.color.r);
         timer.timer = 0.01f;
         StandIn.Run(0.04f);
         Assert.Equal(0, Time.timeScale);

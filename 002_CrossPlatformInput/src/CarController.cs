@@ -97,8 +97,9 @@ public class CarController : MonoBehaviour
             maxAvailableTorque = transmission.toWheelTorque * inputs.yAxis;
         else
             maxAvailableTorque = transmission.toWheelTorque * -inputs.yAxis;
-        // Example with the defaults: 42° at rest; at speed 20, 42 / (0.2 * 7 + 1) = 17.5°.
-        float maxSteering = maxSteeringAngle / ((speed / 100) * speedSensitiveSteering + 1);
+        // Example with the defaults: 42° at rest; at speed 10, 42 / (0.1 * 7 + 1) = 24.7°; at speed
+        // 20 the 17.5° it gives is held at minSteeringAngle, 20°.
+        float maxSteering = Mathf.Max(minSteeringAngle, maxSteeringAngle / ((speed / 100) * speedSensitiveSteering + 1));
         float steering = maxSteering * inputs.xAxis;
 
         foreach (AxleInfo axleInfo in axleInfos)

@@ -124,6 +124,8 @@ public class ChangeToCar : MonoBehaviour
                 }
                 uiCar.SetActive(false);
                 CarCameraRig.SetActive(false);
+                Fps.SetActive(true);
+                JoyStick.SetActive(true);
                 Ganster.transform.position = GetOutCarPosition;
                 isCar = true;
                 Car.GetComponent<CarController>().enabled = false;

@@ -3,20 +3,23 @@ using UnityEngine;
 public class CheckCarSide : MonoBehaviour
 {
     public bool Black;
+    int inside;
 
     void Start()
     {
 
     }
     /// <summary>
-    /// Any collider entering marks this side as blocked for exiting.
+    /// Any collider entering marks this side as blocked for exiting, until all that entered have left.
     /// </summary>
     void OnTriggerEnter(Collider other)
     {
+            inside++;
             Black = true;
     }
     void OnTriggerExit(Collider other)
     {
-       Black = false;
+       inside--;
+       Black = inside > 0;
     }
 }

@@ -11,21 +11,21 @@ public class Level2 : MonoBehaviour {
 	public GameObject MissionComplete;
 	public Transform MissionFaild;
 	bool lastPoliceDying;
-	bool lastPoliceHeard;
 
 	void Update () {
-		// The last officer is heard every frame while it dies; the panel shows once it is no longer
-		// heard and has gone, so a flag left by an officer that went before does not count.
-		if (lastPoliceDying && WaitForDiePolice && !lastPoliceHeard) {
+		// The last officer's death is heard once; the panel shows once it has gone.
+		if (lastPoliceDying && WaitForDiePolice) {
 			MissionComplete.SetActive (true);
 			lastPoliceDying = false;
 		}
-		lastPoliceHeard = false;
 	}
 
 	public void PoliceDie (bool iAmLast) {
-		if (iAmLast)
-			lastPoliceDying = lastPoliceHeard = true;
+		if (iAmLast) {
+			lastPoliceDying = true;
+			// A flag left by an officer that went before does not count.
+			WaitForDiePolice = false;
+		}
 	}
 
 	public void Missionfailed () {

@@ -50,10 +50,10 @@ public class Partner : MonoBehaviour {
 				navMeshAgent.SetDestination (RandamPositions [index].position);
 
 				// Arrived means no pending path, within stopping distance, and either no path or
-				// no velocity.
+				// no velocity; a partner already stopped (speed 0) is not armed again.
 				if (!navMeshAgent.pathPending) {
 					if (navMeshAgent.remainingDistance <= navMeshAgent.stoppingDistance) {
-						if (!navMeshAgent.hasPath || navMeshAgent.velocity.sqrMagnitude == 0f) {
+						if (navMeshAgent.speed != 0 && (!navMeshAgent.hasPath || navMeshAgent.velocity.sqrMagnitude == 0f)) {
 							GetComponent<Animator> ().SetBool ("Run", false);
 							GetComponent<Animator> ().SetBool ("Stop", true);
 							once = true;

@@ -57,6 +57,7 @@ public class People : MonoBehaviour {
     public bool isDitance;
     public bool isStop;
     public bool waitObjectiveSound;
+    bool removing;
    
 	// Use this for initialization
 	void Start () {
@@ -231,8 +232,9 @@ public class People : MonoBehaviour {
             peopleState = PeopleState.PATROLLING;
            
         }
-        else if (peopleState == PeopleState.DIE)
+        else if (peopleState == PeopleState.DIE && !removing)
         {
+            removing = true;
             StopCoroutine(GetShoot());
             GetComponent<NavMeshAgent>().speed = 0;
             GetComponent<Animator>().SetTrigger(HashIDs[6]);
@@ -244,7 +246,9 @@ public class People : MonoBehaviour {
     {
         yield return new WaitForSeconds(IdleTime);
 
-        peopleState = PeopleState.CHANGE;
+        // A character sent off by setFoundDestination, or killed, meanwhile keeps its state.
+        if (peopleState == PeopleState.IDLE)
+            peopleState = PeopleState.CHANGE;
         StopCoroutine(WaitForIdle());
 
     }

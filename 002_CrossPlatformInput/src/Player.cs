@@ -500,6 +500,9 @@ public class Player : MonoBehaviour
 
     public void GetHit()
     {
+        // A dead player takes no more hits.
+        if (playerDie)
+            return;
         // Death comes when no health is left. Example: from 1, the second hit kills.
         if (Health <= 0)
         {

@@ -43,6 +43,8 @@ public class Police : MonoBehaviour
 	public Text txt;
 
 	public Transform levelObjectives;
+	IEnumerator shooting;
+	bool removing;
 
 	// Use this for initialization
 	void Start()
@@ -69,7 +71,7 @@ public class Police : MonoBehaviour
 		enemyState = EnemyState.ACTION;
 		navMeshAgent.SetDestination( player.position );
 		GetComponent<Animator>().SetBool(HashIDs[7],true);
-		StartCoroutine(GetShoot());
+		StartCoroutine(shooting = GetShoot());
 	}
 
 	// Update is called once per frame
@@ -89,7 +91,7 @@ public class Police : MonoBehaviour
 
 
 		// Checked every frame, so DIE is entered again each frame after death until RemoveMe
-		// destroys the object.
+		// destroys the object; the DIE branch acts on the first of them only.
 		if(health<=0)
 		{ 
 			die = true;
@@ -103,7 +105,7 @@ public class Police : MonoBehaviour
 				enemyState = EnemyState.ACTION;
 				navMeshAgent.SetDestination( player.position );
 				GetComponent<Animator>().SetBool(HashIDs[7],true);
-				StartCoroutine(GetShoot());
+				StartCoroutine(shooting = GetShoot());
 			}
 
 			//AI Movment
@@ -202,14 +204,13 @@ public class Police : MonoBehaviour
 			GetComponent<Animator>().SetTrigger(HashIDs[0]);
 			enemyState = EnemyState.PATROLLING;
 		}
-		else if (enemyState == EnemyState.DIE)
+		else if (enemyState == EnemyState.DIE && !removing)
 		{
-			StopCoroutine(GetShoot());
+			removing = true;
+			StopCoroutine(shooting);
 			GetComponent<NavMeshAgent>().speed = 0;
 			GetComponent<Animator>().SetTrigger(HashIDs[6]);
 			StartCoroutine(RemoveMe());
-			// Called every frame while in DIE, so Level2 hears of this death repeatedly during the
-			// three-second wait.
 			levelObjectives.GetComponent<Level2>().PoliceDie(iAmLast);
 		}
 	}
@@ -253,9 +254,9 @@ public class Police : MonoBehaviour
 		GetComponent<Animator>().SetTrigger(HashIDs[9]);
 		player.GetComponent<Player>().GetHit();
 		}
-		// Reschedules itself forever; it fires only while the player is in range and the officer
-		// is alive.
-		StartCoroutine(GetShoot());
+		// Reschedules itself until the DIE branch stops it; it fires only while the player is in
+		// range and the officer is alive.
+		StartCoroutine(shooting = GetShoot());
 	}
 
 	IEnumerator EnemyGunSpark()

@@ -25,7 +25,7 @@ public class TimerClass : MonoBehaviour
 		// countdown.
 		if (timer < 50)
         {
-			gameObject.GetComponent<Text>().color = new Color(199, 0, 0);
+			gameObject.GetComponent<Text>().color = new Color(199 / 255f, 0, 0);
 		}
 			
         if (timer > 0)

@@ -23,12 +23,11 @@ namespace UnityStandardAssets.CrossPlatformInput
         void Start()
         {
             m_StartPos = transform.position;
-            CreateVirtualAxes ();
         }
 
 
         /// <summary>
-        /// OnEnable runs before Start, so on first activation the axes are created twice.
+        /// OnEnable runs before Start, and again on each later activation, so the axes are created here.
         /// </summary>
         void OnEnable()
         {
