@@ -34,7 +34,7 @@ public class ChangeToCar : MonoBehaviour
     public Transform level;
     public bool isPartnersWithHim;
     public bool isLevelIncluded;
-    Vector3 temp;
+    Vector3 lastFreeSpot;
     Rigidbody rb;
 
     void Start()
@@ -152,37 +152,37 @@ public class ChangeToCar : MonoBehaviour
     
     /// <summary>
     /// Checks right, left, front, then back, and returns the first side whose trigger is empty. If
-    /// all four are blocked, temp keeps the last free spot found, or the zero vector if none has
-    /// ever been found.
+    /// all four are blocked, lastFreeSpot keeps the last free spot found, or the zero vector if
+    /// none has ever been found.
     /// </summary>
     public Vector3 chackSides()
     {
-        if (!right.GetComponent<CheckCarSide>().Black)
+        if (!right.GetComponent<CheckCarSide>().Blocked)
         {
-            temp = right.position;
+            lastFreeSpot = right.position;
         }
         else
         {
-            if (!left.GetComponent<CheckCarSide>().Black)
+            if (!left.GetComponent<CheckCarSide>().Blocked)
             {
-                temp = left.position;
+                lastFreeSpot = left.position;
             }
             else
             {
-                if (!front.GetComponent<CheckCarSide>().Black)
+                if (!front.GetComponent<CheckCarSide>().Blocked)
                 {
-                    temp = front.position;
+                    lastFreeSpot = front.position;
                 }
                 else
                 {
-                    if (!back.GetComponent<CheckCarSide>().Black)
+                    if (!back.GetComponent<CheckCarSide>().Blocked)
                     {
-                        temp = back.position;
+                        lastFreeSpot = back.position;
                     }
                 }
             }
         }
-        return temp;
+        return lastFreeSpot;
     }
 
     public void ResetCarPose()

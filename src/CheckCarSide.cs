@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class CheckCarSide : MonoBehaviour
 {
-    public bool Black;
+    public bool Blocked;
     int inside;
 
     void Start()
@@ -15,11 +15,11 @@ public class CheckCarSide : MonoBehaviour
     void OnTriggerEnter(Collider other)
     {
             inside++;
-            Black = true;
+            Blocked = true;
     }
     void OnTriggerExit(Collider other)
     {
        inside--;
-       Black = inside > 0;
+       Blocked = inside > 0;
     }
 }

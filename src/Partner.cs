@@ -45,7 +45,7 @@ public class Partner : MonoBehaviour {
 					Missionfailed ();
 				}
 
-				// Re-issued every frame; the target changes only when FallowDelay picks a new
+				// Re-issued every frame; the target changes only when FollowDelay picks a new
 				// index.
 				navMeshAgent.SetDestination (RandamPositions [index].position);
 
@@ -68,7 +68,7 @@ public class Partner : MonoBehaviour {
 						// before moving on.
 						if (Vector3.Distance (player.position, transform.position) > 10) {
 						
-							StartCoroutine (FallowDelay ());
+							StartCoroutine (FollowDelay ());
 							once = false;
 
 						}
@@ -90,7 +90,7 @@ public class Partner : MonoBehaviour {
 	}
 
 
-	IEnumerator FallowDelay()
+	IEnumerator FollowDelay()
 	{
 		yield return new WaitForSeconds (2);
 
@@ -100,7 +100,7 @@ public class Partner : MonoBehaviour {
 		// array would break the indexing in Update.
 		index = Random.Range (0, RandamPositions.Length);
 		navMeshAgent.speed = 4;
-		StopCoroutine (FallowDelay ());
+		StopCoroutine (FollowDelay ());
 	}
 
 	public void GetHit()

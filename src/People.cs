@@ -172,7 +172,7 @@ public class People : MonoBehaviour {
                         }
                         else
                         {
-                            StartCoroutine(onTrun());
+                            StartCoroutine(onTurn());
                             StartCoroutine(WaitForIdle());
                             peopleState = PeopleState.IDLE;
                             GetComponent<Animator>().SetTrigger(HashIDs[2]);
@@ -253,11 +253,11 @@ public class People : MonoBehaviour {
 
     }
 
-    IEnumerator onTrun()
+    IEnumerator onTurn()
     {
         yield return new WaitForSeconds(TurnTime);
         Turn = true;
-        StopCoroutine(onTrun());
+        StopCoroutine(onTurn());
     }
 
     IEnumerator RemoveMe()

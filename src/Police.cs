@@ -119,7 +119,7 @@ public class Police : MonoBehaviour
 					{
 						// Starting these while entering IDLE runs them once per arrival, since
 						// PATROLLING is left on the same frame.
-						StartCoroutine(onTrun());
+						StartCoroutine(onTurn());
 						StartCoroutine(WaitForIdle());
 						enemyState = EnemyState.IDLE;
 						//Anim
@@ -224,12 +224,12 @@ public class Police : MonoBehaviour
 
 	}
 
-	IEnumerator onTrun()
+	IEnumerator onTurn()
 	{
 		yield return new WaitForSeconds(TurnTime);
 
 		Turn = true;
-		StopCoroutine(onTrun());
+		StopCoroutine(onTurn());
 	}
 
 	IEnumerator RemoveMe ()

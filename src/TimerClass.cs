@@ -30,13 +30,12 @@ public class TimerClass : MonoBehaviour
 			
         if (timer > 0)
         {
-            // Despite the names, "seconds" holds whole minutes and "minutes" holds the leftover
-            // seconds; e.g. 125 shows "2:05".
-            int seconds = Mathf.FloorToInt(timer / 60);
-            int minutes = Mathf.FloorToInt(timer - seconds * 60);
+            // Whole minutes and the seconds left over; e.g. 125 shows "2:05".
+            int minutes = Mathf.FloorToInt(timer / 60);
+            int seconds = Mathf.FloorToInt(timer - minutes * 60);
             // The text shows the value from before this frame's subtraction.
             timer -= Time.deltaTime;
-            niceTime = string.Format("{0:0}:{1:00}", seconds, minutes);
+            niceTime = string.Format("{0:0}:{1:00}", minutes, seconds);
             gameObject.GetComponent<Text>().text = niceTime;
         }
 

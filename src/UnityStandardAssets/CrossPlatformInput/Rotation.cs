@@ -79,10 +79,10 @@ namespace UnityStandardAssets.CrossPlatformInput
             if (m_UseX) {
                 // Offsets are truncated to whole pixels and clamped; e.g. a 150 pixel drag with
                 // range 100 gives 100.
-                int delta1 = (int)(data.position.x - m_StartPos.x); // Difference between the start position and the dragging point
-                delta1 = Mathf.Clamp (delta1, -MovementRange, MovementRange); // Keep it within the movement range
-                newPos.x = delta1;
-                player.GetComponent<Player> ().deltaX = delta1;
+                int deltaX = (int)(data.position.x - m_StartPos.x); // Difference between the start position and the dragging point
+                deltaX = Mathf.Clamp (deltaX, -MovementRange, MovementRange); // Keep it within the movement range
+                newPos.x = deltaX;
+                player.GetComponent<Player> ().deltaX = deltaX;
 
             }
 
