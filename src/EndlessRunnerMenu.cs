@@ -14,13 +14,11 @@ public partial class EndlessRunnerMenu : MonoBehaviour
 			// Fixed pixels, unlike the screen-scaled buttons.
 			GUI.Box (new Rect (425, 60, 270, 40), "EndLess Runner");
 			// Width and height use integer division; a 1920-pixel screen gives x ≈ 738, width 480.
-			bool mBStart = GUI.Button (new Rect ((Screen.width / 2.6f), (Screen.height / 2.8f), (Screen.width / 4), (Screen.height / 10)), "Play");
-			if (mBStart) {
+			if (GUI.Button (new Rect ((Screen.width / 2.6f), (Screen.height / 2.8f), (Screen.width / 4), (Screen.height / 10)), "Play")) {
 				play = true;
 				Application.LoadLevel ("level1");
 			}
-			bool mBQuit = GUI.Button (new Rect ((Screen.width / 2.6f), (Screen.height / 1.7f), (Screen.width / 4), (Screen.height / 10)), "Quit");
-			if (mBQuit) {
+			if (GUI.Button (new Rect ((Screen.width / 2.6f), (Screen.height / 1.7f), (Screen.width / 4), (Screen.height / 10)), "Quit")) {
 				Application.Quit ();
 			}
 		}

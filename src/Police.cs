@@ -246,7 +246,7 @@ public class Police : MonoBehaviour
 	{
 		// The int overload of Random.Range excludes the upper bound, so the wait is 1 to 4 whole
 		// seconds.
-		yield return new WaitForSeconds(UnityEngine.Random.Range(1,5));
+		yield return new WaitForSeconds(Random.Range(1,5));
 		if(insideRedius && !die)
 		{
 		StartCoroutine(EnemyGunSpark());
